@@ -306,7 +306,7 @@ public class MainScript : MonoBehaviour {
 	}
 	
 	//Check for the level to see if it is failed, player out of bombs and game is not won
-	private void checkForLevelFailur(){
+	public void checkForLevelFailur(){
 		if(!gameWon && usedBombs == totalBombsForLevel){
 			GameObject scene = GameObject.FindWithTag("Scene");
 			if(scene){
