@@ -152,17 +152,21 @@ public class JobTests
 		Assert.True(Shown("Level1(Clone)"));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Bomb"));
 		Assert.Equal(" X  3", Text("Num_Of_Bombs"));
+		Assert.Equal(1, GameObject.Find("Replay_Button").transform.localScale.x);
 	}
 
 	[Fact]
 	public void InterstitialShowsOnlyWhenLoadedAndReloadsASecondLater()
 	{
 		Assert.True(AdmobAdListener.checkIfLoaded);
-		Do("send Main_Camera showAD", "send Main_Camera showAD");
-		Assert.Single(Regex.Matches(heard.ToString(), "OnPresentScreenInterstitial"));
-		Assert.False(AdmobAdListener.checkIfLoaded);
+		AdmobAdListener.checkIfLoaded = false;
+		Do("send Main_Camera showAD");
+		Assert.DoesNotContain("OnPresentScreenInterstitial", heard.ToString());
 		Do("wait 1");
 		Assert.True(AdmobAdListener.checkIfLoaded);
+		Do("send Main_Camera showAD");
+		Assert.Single(Regex.Matches(heard.ToString(), "OnPresentScreenInterstitial"));
+		Assert.False(AdmobAdListener.checkIfLoaded);
 
 		new GameObject("Second_Listener").AddComponent<AdmobAdListener>();
 		Engine.Frame();
