@@ -427,7 +427,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		internal static IEnumerable<GameObject> Active() => objects.Where(g => !g.destroyed && g.activeInHierarchy).ToList();
+		internal static IEnumerable<GameObject> Active() => objects.Where(g => g.activeInHierarchy).ToList();
 
 		internal static List<GameObject> Tree(GameObject root) =>
 			root.transform.children.SelectMany(c => Tree(c.gameObject)).Prepend(root).ToList();
@@ -445,12 +445,12 @@ namespace UnityEngine
 			}
 			Physics.Step(deltaTime);
 			foreach (MonoBehaviour m in Behaviours())
-				if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy)
+				if (m.started && m.enabled && m.gameObject.activeInHierarchy)
 					Call(m, "Update", null);
 			foreach (MonoBehaviour m in objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
 				foreach (var i in m.invokes.Where(i => i.time <= Time.time).ToList())
 				{
-					if (m.destroyed || !m.invokes.Remove(i))
+					if (!m.invokes.Remove(i))
 						continue;
 					if (i.repeat > 0)
 						m.invokes.Add((i.method, i.time + i.repeat, i.repeat));
