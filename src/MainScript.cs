@@ -92,8 +92,8 @@ public class MainScript : MonoBehaviour {
         numOfBombsMsg = GameObject.Find("Num_Of_Bombs").GetComponent<TextMesh>();
         numOfBombsMsg.text = " X  " + totalBombsForLevel;
         
-        TextMesh bombsforstartextherebg = GameObject.Find("Bombs_For_Star").GetComponent<TextMesh>();
-        bombsforstartextherebg.text = "Use " + bombsForStar + " or fewer bomb(s) for star";
+        TextMesh bombsForStarText = GameObject.Find("Bombs_For_Star").GetComponent<TextMesh>();
+        bombsForStarText.text = "Use " + bombsForStar + " or fewer bomb(s) for star";
         
         
         
@@ -323,11 +323,11 @@ public class MainScript : MonoBehaviour {
       GameObject scene = GameObject.FindGameObjectWithTag("Scene");
       scene.SetActive(false);
       Destroy(scene);
-      GameObject UIManegerNilScape = GameObject.Find("UIManager");
+      GameObject UImanager = GameObject.Find("UIManager");
 
-      UIManager UIMaganer1 = UIManegerNilScape.GetComponent<UIManager>();
+      UIManager uiManagerScript = UImanager.GetComponent<UIManager>();
    
-      UIMaganer1.showLevelSelectionScene();
+      uiManagerScript.showLevelSelectionScene();
       soundManagerScriptRef.stopBackGroundMusic();
       soundManagerScriptRef.mainMenuBackgroundMusicPlay();
  

@@ -9,7 +9,7 @@ public class RandomThoughtsCameraMan : MonoBehaviour {
     public GameObject text2;
 	public GameObject flashObject;
 
-	GameObject objectFlashParent;
+	GameObject flashInstance;
 
 	string[] randomText = {"Click Click!","Click!","yieeeeppeee!"};
 	void Start () 
@@ -30,10 +30,10 @@ public class RandomThoughtsCameraMan : MonoBehaviour {
 	{
 		// The flash is drawn at sorting order 20, and the click sound plays again one second
 		// later.
-		objectFlashParent = Instantiate(flashObject) as GameObject;
-		objectFlashParent.transform.parent = gameObject.transform;
-		objectFlashParent.transform.localPosition = new Vector3(0.92f, 0.3f, 0);
-		objectFlashParent.GetComponent<SpriteRenderer>().renderer.sortingOrder = 20;
+		flashInstance = Instantiate(flashObject) as GameObject;
+		flashInstance.transform.parent = gameObject.transform;
+		flashInstance.transform.localPosition = new Vector3(0.92f, 0.3f, 0);
+		flashInstance.GetComponent<SpriteRenderer>().renderer.sortingOrder = 20;
 		SoundManager.instance.cameraClick();
 		Invoke("clickAgain", 1f);
 	}
