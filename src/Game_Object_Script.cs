@@ -65,7 +65,7 @@ public class Game_Object_Script : MonoBehaviour {
 				// reruns every second until it is at rest.
 				if(mainplayer.rigidbody.velocity.y < 0.0f || mainplayer.rigidbody.velocity.y > 0.0f)
 				{
-						base.Invoke("checkForLevelCompletion",1f);
+						Invoke("checkForLevelCompletion",1f);
 						return;
 				}
 			}

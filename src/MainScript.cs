@@ -54,7 +54,7 @@ public class MainScript : MonoBehaviour {
 		if(AdmobAdListener.checkIfLoaded)
 			AdmobAd.Instance().ShowInterstitialAd();
 		
-		base.Invoke("LoadAgain", 1f);
+		Invoke("LoadAgain", 1f);
 	}
 	
 	private void LoadAgain(){
@@ -163,7 +163,7 @@ public class MainScript : MonoBehaviour {
 						
 						// Cancels a pending out-of-bombs check so it cannot fire after the level
 						// restarts.
-						base.CancelInvoke("CheckIfAnyoneLeft");    
+						CancelInvoke("CheckIfAnyoneLeft");    
                     CountNoOfPlayerHavToDie = 0;
                     checkForMovementOfFire = false;
                     checkForMovementOfAntiGrav = false;
@@ -312,8 +312,7 @@ public class MainScript : MonoBehaviour {
 			if(scene){
 				Destroy( scene);
 			}
-			UIDelegate delegate_ = new UIDelegate();
-			delegate_.RaiseOnLevelFail();
+			new UIDelegate().RaiseOnLevelFail();
 		}
 	}
 
