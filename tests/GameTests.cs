@@ -9,14 +9,14 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts the example's scene afresh and plays it as a player would.</summary>
-public class JobTests
+public class GameTests
 {
 	// Screen pixels: free air left and right of the platform's creatures, and the HUD buttons.
 	const string BombLeft = "click 400 245", BombRight = "click 560 245", Blast = "click 820 30";
 	static readonly string[] FarBombs = { "click 480 400", "click 480 450", "click 480 500" };
 	readonly StringWriter heard = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		PlayerPrefs.path = Path.GetTempFileName();
 		Console.SetOut(heard);
