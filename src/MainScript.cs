@@ -138,6 +138,8 @@ public class MainScript : MonoBehaviour {
 				if(hit.collider != null){
 					
 					if(hit.collider.transform.tag.Equals("Back_Button")){
+						// Cancels a pending out-of-bombs check so it cannot fire after leaving the level.
+						CancelInvoke("CheckIfAnyoneLeft");
                     CountNoOfPlayerHavToDie = 0;
                     checkForMovementOfFire = false;
                     checkForMovementOfAntiGrav = false;
@@ -318,7 +320,7 @@ public class MainScript : MonoBehaviour {
 
     public void destroyCurrentScene()
    {
-
+      CancelInvoke("CheckIfAnyoneLeft");
       GameObject scene = GameObject.FindGameObjectWithTag("Scene");
       scene.SetActive(false);
       Destroy(scene);

@@ -135,9 +135,14 @@ public class GameTests
 	{
 		foreach (string back in new[] { "click 50 610", "send Main_Camera destroyCurrentScene" })
 		{
-			Do("send UIManager loadLevel 1", back);
+			// Back within three seconds of the last blast: the out-of-bombs check must not run later.
+			Do("send UIManager loadLevel 1");
+			Do(FarBombs);
+			Do(Blast, back, "wait 4");
 			Assert.False(Shown("Level1(Clone)"));
 			Assert.True(Shown("Level_Selection"));
+			Assert.False(Camera.main.GetComponent<MainScript>().checkForMovementOfFire);
+			Assert.Equal(1, GameObject.Find("Replay_Button").transform.localScale.x);
 		}
 		Assert.Equal(3, Heard("mainMenuBackgroundMusic"));
 	}
