@@ -9,6 +9,7 @@ public class Game_Object_Script : MonoBehaviour {
 	public int objectId;
 	
 	private UIDelegate delegate_;
+	private bool waitingForMainPlayer;
 	
 	// Use this for initialization
 	void Start () {
@@ -44,11 +45,12 @@ public class Game_Object_Script : MonoBehaviour {
 	
 	void checkForLevelCompletion(){
 		
-         if (this.transform.tag.Equals("HeavyPlayer")) 
+         // The removal sound plays once, not again on each retry while the main player moves.
+         if (!waitingForMainPlayer && this.transform.tag.Equals("HeavyPlayer")) 
          {
            Camera.main.SendMessage("heavyPlayerPlay", SendMessageOptions.RequireReceiver);
          }
-         else
+         else if (!waitingForMainPlayer)
          {
            Camera.main.SendMessage("playerRemovalPlay", SendMessageOptions.RequireReceiver);
          }
@@ -65,6 +67,7 @@ public class Game_Object_Script : MonoBehaviour {
 				// reruns every second until it is at rest.
 				if(mainplayer.rigidbody.velocity.y < 0.0f || mainplayer.rigidbody.velocity.y > 0.0f)
 				{
+						waitingForMainPlayer = true;
 						Invoke("checkForLevelCompletion",1f);
 						return;
 				}
